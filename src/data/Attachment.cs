@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Controls;
+
+namespace org.daldevel.games.JAguns.data
+{
+    /// <summary>
+    /// JA2 Weapon attachment entity
+    /// </summary>
+    public class Attachment
+    {
+        /// <summary>
+        /// Every property is set here. Init-only setters allow object-initializer values at
+        /// creation but no change afterwards.
+        /// </summary>
+        public Attachment(int itemID, string name, string shortName, AttachmentType type, bool isBuiltIn)
+        {
+            ItemID = itemID;
+            Name = name;
+            ShortName = shortName;
+            Type = type;
+            IsBuiltIn = isBuiltIn;
+        }
+
+        public int ItemID { get; init; }
+
+        public string Name { get; init; }
+
+        public string ShortName { get; init;}
+
+        public AttachmentType Type { get; init; }
+
+        public bool IsBuiltIn { get; init; }
+    }
+}
