@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Controls;
 
 namespace org.daldevel.games.JAguns.data
 {
@@ -12,13 +11,14 @@ namespace org.daldevel.games.JAguns.data
         /// Every property is set here. Init-only setters allow object-initializer values at
         /// creation but no change afterwards.
         /// </summary>
-        public Attachment(int itemID, string name, string shortName, AttachmentType type, bool isBuiltIn)
+        public Attachment(int itemID, string name, string shortName, AttachmentType type, bool isBuiltIn = false, bool scifi = false)
         {
             ItemID = itemID;
             Name = name;
             ShortName = shortName;
             Type = type;
             IsBuiltIn = isBuiltIn;
+            Scifi = scifi;
         }
 
         public int ItemID { get; init; }
@@ -30,5 +30,7 @@ namespace org.daldevel.games.JAguns.data
         public AttachmentType Type { get; init; }
 
         public bool IsBuiltIn { get; init; }
+
+        public bool Scifi { get; init; }
     }
 }

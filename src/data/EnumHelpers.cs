@@ -14,7 +14,7 @@ namespace org.daldevel.games.JAguns.data
         /// the light variants by default, and Enemy is folded into None. An enum value not listed
         /// here throws, so adding a WeaponType requires a case here.
         /// </summary>
-        public static WeaponAltType MapFromType(WeaponType weaponType)
+        public static WeaponAltType MapFromType(this WeaponType weaponType)
         {
             switch (weaponType)
             {
@@ -41,7 +41,7 @@ namespace org.daldevel.games.JAguns.data
         /// Uses the first DescriptionAttribute on the enum member when present. A combined flags
         /// value or an undefined number has no matching field, so it falls back to ToString().
         /// </summary>
-        public static string GetEnumDescription(Enum value)
+        public static string GetEnumDescription(this Enum value)
         {
             var fi = value.GetType().GetField(value.ToString());
             if (fi != null)

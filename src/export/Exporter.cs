@@ -118,8 +118,8 @@ namespace org.daldevel.games.JAguns.export
             builder.AppendLine(@"        <td colspan=""10""/>");
             builder.AppendLine(@"        <td colspan=""6"" style=""text-align: center;"">Action Points</td>");
             builder.AppendLine(@"        <td colspan=""5""/>");
-            builder.AppendLine(@"        <td colspan=""10"" style=""text-align: center;"">Attachments</td>");
-            builder.AppendLine(@"        <td colspan=""4""/>");
+            builder.AppendLine(@"        <td colspan=""8"" style=""text-align: center;"">Attachments</td>");
+            builder.AppendLine(@"        <td colspan=""5""/>");
             builder.AppendLine(@"      </tr>");
             // Each heading matches a cell in GenerateWeaponRow by position. A column added to or
             // removed from one must be added to or removed from the other in the same place.
