@@ -62,12 +62,13 @@ namespace org.daldevel.games.JAguns
             if (extra.HasValue)
             {
                 // Windows shouldn't be bigger than the Work Area, so let's shrink it if needed.
-                if (window.Width > SystemParameters.WorkArea.Width ||
-                    window.Height > SystemParameters.WorkArea.Height)
+                if (window.Width > SystemParameters.WorkArea.Width)
                 {
                     window.Width = SystemParameters.WorkArea.Width - 2 * extra.Value;
                     window.Left = extra.Value;
-
+                }
+                if (window.Height > SystemParameters.WorkArea.Height)
+                {
                     window.Height = SystemParameters.WorkArea.Height - 2 * extra.Value;
                     window.Top = extra.Value;
                 }

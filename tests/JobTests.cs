@@ -52,6 +52,10 @@ namespace org.daldevel.games.JAguns.Tests
             Assert.Equal(0.9, glock.Weight);
             Assert.Equal(1, glock.Hands);
             Assert.Equal(WeaponAltType.LightPistol, glock.WeaponAltType);
+            // A heavier weapon scores lower.
+            double glockScore = glock.Score;
+            glock.Weight += 1;
+            Assert.True(RLScore.CalcScore(glock) < glockScore);
             // Item 207 in Items.xml is no weapon: its noise reduction reaches nobody.
             Assert.All(weapons, w => Assert.Null(w.NoiseReduction));
 
@@ -63,6 +67,8 @@ namespace org.daldevel.games.JAguns.Tests
             Assert.Equal(new[] { 1008, 1011, 1006, 1003, 207 }, mp5.Attachments.Select(a => a.ItemID));
 
             Assert.Equal(WeaponAltType.AssaultCarbine, weapons.Single(w => w.ID == 20).WeaponAltType);
+            // weapons_rl.xml turns the M24 from a rifle into a sniper rifle; its alt type follows.
+            Assert.Equal(WeaponAltType.SniperRifle, weapons.Single(w => w.ID == 30).WeaponAltType);
 
             var launcher = weapons.Single(w => w.ID == 60);
             Assert.True(launcher.IsGrenadeLauncher);

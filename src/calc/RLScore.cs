@@ -797,7 +797,7 @@ namespace org.daldevel.games.JAguns.calc
                    // Difficulty for handling
                    + (1 - weapon.Hands)
                    // Portability
-                   + (weapon.Weight ?? 0.0)
+                   - (weapon.Weight ?? 0.0)
                    // Reliability
                    + ((weapon.Reliability ?? 0) + (weapon.Repair ?? 0));
         }

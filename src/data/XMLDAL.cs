@@ -359,11 +359,12 @@ namespace org.daldevel.games.JAguns.data
                             var weaponTypeID = int.Parse(weaponItemEl.Value);
                             if (!weaponTypeIDs.Contains(weaponTypeID))
                                 throw new Exception($"Unknown weapon type {weaponTypeID}");
+                            var oldAltType = weapon.WeaponType.MapFromType();
                             weapon.WeaponType = (WeaponType)weaponTypeID;
-                            // A more specific alternative type already set from the item flags is
-                            // kept. An explicit "alttype" element overrides it regardless, if it
-                            // appears.
-                            if (weapon.WeaponAltType == WeaponAltType.None)
+                            // An alternative type still mapped from the old type follows the new
+                            // one; a more specific one set from the item flags is kept. An
+                            // explicit "alttype" element overrides it regardless, if it appears.
+                            if (weapon.WeaponAltType == oldAltType)
                                 weapon.WeaponAltType = weapon.WeaponType.MapFromType();
                             break;
                         case "alttype":

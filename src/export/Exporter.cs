@@ -169,7 +169,7 @@ namespace org.daldevel.games.JAguns.export
 
             builder.AppendLine(@"      <tr style=""background-color: " + bgcolor + @"; color: black;"">");
             builder.AppendLine(@"        <td class=""tr"">" + weapon.ID + @"</td>");
-            builder.AppendLine(@"        <td>" + weapon.Name + "</td>");
+            builder.AppendLine(@"        <td>" + System.Net.WebUtility.HtmlEncode(weapon.Name) + "</td>");
             builder.AppendLine(@"        <td>" + weapon.WeaponType.GetEnumDescription() + "</td>");
             builder.AppendLine(@"        <td>" + weapon.WeaponAltType.GetEnumDescription() + "</td>");
             builder.AppendLine(@"        <td>" + weapon.AmmoType.GetEnumDescription() + "</td>");
