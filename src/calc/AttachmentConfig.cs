@@ -32,7 +32,7 @@ public class AttachmentConfig
     {
         // combining a reflect sight and a scope is not allowed
         // and neither is with a lase
-        if (this.ReflexSightID == 946)
+        if (this.ReflexSightID == Attachments.ismVirID)
         {
             if (LaserID > 0)
                 return false;

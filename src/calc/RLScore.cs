@@ -100,18 +100,18 @@ namespace org.daldevel.games.JAguns.calc
             List<int> muzzleIDs = weapon.Attachments.Where(a => a.Type == AttachmentType.Suppressor || a.Type == AttachmentType.Extender || a.Type == AttachmentType.Shotgun).Select(a => a.ItemID).ToList();
             muzzleIDs.Add(-1);
 
-            // Item 307 is kept out of the stock slot and tried only in the internal slot below, so
-            // it never appears in both at once.
-            List<int> stockIDs = weapon.Attachments.Where(a => a.Type == AttachmentType.Stock && a.ItemID != 307).Select(a => a.ItemID).ToList();
+            // The rod and spring is kept out of the stock slot and tried only in the internal slot
+            // below, so it never appears in both at once.
+            List<int> stockIDs = weapon.Attachments.Where(a => a.Type == AttachmentType.Stock && a.ItemID != Attachments.rodAndSpringID).Select(a => a.ItemID).ToList();
             stockIDs.Add(-1);
 
             List<int> supportIDs = weapon.Attachments.Where(a => a.Type == AttachmentType.Support).Select(a => a.ItemID).ToList();
             supportIDs.Add(-1);
 
             List<int> internalIDs = new();
-            if (weapon.Attachments.Select(a => a.ItemID).Contains(307))
+            if (weapon.Attachments.Select(a => a.ItemID).Contains(Attachments.rodAndSpringID))
             {
-                internalIDs.Add(307);
+                internalIDs.Add(Attachments.rodAndSpringID);
             }
 
             internalIDs.Add(-1);
@@ -171,27 +171,27 @@ namespace org.daldevel.games.JAguns.calc
             {
                 bonus *= (apPerRound - noiseReduction) / apPerRound;
             }
-            else if (attachmentConfig.MuzzleID == 1003 || attachmentConfig.MuzzleID == 207 || attachmentConfig.MuzzleID == 1012 || attachmentConfig.MuzzleID == 592)
+            else if (attachmentConfig.MuzzleID == Attachments.flashSuppressorID || attachmentConfig.MuzzleID == Attachments.pistolSuppressorID || attachmentConfig.MuzzleID == Attachments.arSuppressorID || attachmentConfig.MuzzleID == Attachments.sniperSuppressorID)
             {
-                if (attachmentConfig.MuzzleID == 1003)
+                if (attachmentConfig.MuzzleID == Attachments.flashSuppressorID)
                 {
                     // This muzzle counts as suppression but leaves loudness unchanged.
                     hasSuppression = true;
                 }
 
-                if (attachmentConfig.MuzzleID == 207)
+                if (attachmentConfig.MuzzleID == Attachments.pistolSuppressorID)
                 {
                     hasSuppression = true;
                     bonus *= 0.25;
                 }
 
-                if (attachmentConfig.MuzzleID == 1012)
+                if (attachmentConfig.MuzzleID == Attachments.arSuppressorID)
                 {
                     hasSuppression = true;
                     bonus *= 0.45;
                 }
 
-                if (attachmentConfig.MuzzleID == 592)
+                if (attachmentConfig.MuzzleID == Attachments.sniperSuppressorID)
                 {
                     hasSuppression = true;
                     bonus *= 0.43;
@@ -218,37 +218,37 @@ namespace org.daldevel.games.JAguns.calc
         private static int CalcAimLevelModifier(WeaponEntity weapon, AttachmentConfig attachmentConfig)
         {
             int aimLevelModifier = 0;
-            if (attachmentConfig.LaserID == 946)
+            if (attachmentConfig.LaserID == Attachments.ismVirID)
             {
                 aimLevelModifier -= 1;
             }
 
-            if (attachmentConfig.ReflexSightID == 998 || attachmentConfig.ReflexSightID == 1006)
+            if (attachmentConfig.ReflexSightID == Attachments.kobraID || attachmentConfig.ReflexSightID == Attachments.reflexSightID)
             {
                 aimLevelModifier -= 1;
             }
 
             switch (attachmentConfig.ScopeID)
             {
-                case 999:
-                case 1004:
-                case 1030:
-                case 1181:
-                case 1182:
-                case 1183:
+                case Attachments.pso1ID:
+                case Attachments.acogComboID:
+                case Attachments.acogID:
+                case Attachments.no32ScopeID:
+                case Attachments.pemScopeID:
+                case Attachments.matchSightsID:
                     aimLevelModifier += 1;
                     break;
-                case 1000:
-                case 1007:
-                case 1180:
+                case Attachments.pso3ID:
+                case Attachments.battleScopeID:
+                case Attachments.zf42ScopeID:
                     aimLevelModifier += 2;
                     break;
-                case 208:
+                case Attachments.sniperScopeID:
                     aimLevelModifier += 3;
                     break;
             }
 
-            if (attachmentConfig.StockID == 1008 || attachmentConfig.StockID == 1009)
+            if (attachmentConfig.StockID == Attachments.foldingStockID || attachmentConfig.StockID == Attachments.retractableStockID)
             {
                 aimLevelModifier += 1;
             }
@@ -330,7 +330,7 @@ namespace org.daldevel.games.JAguns.calc
         {
             double apReady = attack.Weapon.APReady ?? 0.0;
 
-            if (attack.AttachmentConfig.StockID == 1008 || attack.AttachmentConfig.StockID == 1009)
+            if (attack.AttachmentConfig.StockID == Attachments.foldingStockID || attack.AttachmentConfig.StockID == Attachments.retractableStockID)
             {
                 // These stocks cut ready cost by a quarter: 20 AP becomes about 15.
                 apReady /= 1.33;
@@ -361,45 +361,45 @@ namespace org.daldevel.games.JAguns.calc
 
             switch (attack.AttachmentConfig.LaserID)
             {
-                case 946:
+                case Attachments.ismVirID:
                     apShot /= 1.2;
                     break;
-                case 948:
+                case Attachments.oldAimPointID:
                     apShot /= 1.1;
                     break;
             }
 
-            if (attack.AttachmentConfig.ReflexSightID == 998 || attack.AttachmentConfig.ReflexSightID == 1006)
+            if (attack.AttachmentConfig.ReflexSightID == Attachments.kobraID || attack.AttachmentConfig.ReflexSightID == Attachments.reflexSightID)
             {
                 apShot /= 1.2;
             }
 
-            if (attack.AttachmentConfig.ScopeID == 208)
+            if (attack.AttachmentConfig.ScopeID == Attachments.sniperScopeID)
             {
                 // Dividing by 0.91 makes this scope raise shot cost by about 10%.
                 apShot /= 0.91;
             }
 
-            // These mode-specific changes come after the attachment divisors, so laser 946 on
+            // These mode-specific changes come after the attachment divisors, so the ISM-V-IR on
             // single shots combines /1.2 then *0.8.
             switch (attack.FireRound.Mode)
             {
                 case FireMode.Single:
-                    if (attack.AttachmentConfig.LaserID == 946)
+                    if (attack.AttachmentConfig.LaserID == Attachments.ismVirID)
                     {
                         apShot *= 0.8;
                     }
 
                     break;
                 case FireMode.Burst:
-                    if (attack.AttachmentConfig.InternalID == 307)
+                    if (attack.AttachmentConfig.InternalID == Attachments.rodAndSpringID)
                     {
                         apShot *= 0.2;
                     }
 
                     break;
                 case FireMode.Auto:
-                    if (attack.AttachmentConfig.InternalID == 307)
+                    if (attack.AttachmentConfig.InternalID == Attachments.rodAndSpringID)
                     {
                         apShot *= 0.5;
                     }
@@ -418,24 +418,24 @@ namespace org.daldevel.games.JAguns.calc
 
             switch (attack.AttachmentConfig.MuzzleID)
             {
-                case 310:
+                case Attachments.gunBarrelExtenderID:
                     normalRange += 100.0;
                     break;
-                case 244:
+                case Attachments.duckbillID:
                     normalRange += 200.0;
                     break;
-                case 1329:
+                case Attachments.improvedModifiedChokeID:
                     normalRange += 300.0;
                     break;
-                case 1330:
+                case Attachments.fullChokeID:
                     normalRange += 400.0;
                     break;
-                case 1331:
+                case Attachments.rifledChokeID:
                     normalRange += 600.0;
                     break;
             }
 
-            if (attack.AttachmentConfig.ScopeID == 1183)
+            if (attack.AttachmentConfig.ScopeID == Attachments.matchSightsID)
             {
                 normalRange += 200;
             }
@@ -446,25 +446,25 @@ namespace org.daldevel.games.JAguns.calc
                 case Light.Day:
                     switch (attack.AttachmentConfig.ScopeID)
                     {
-                        case 1029:
+                        case Attachments.smallScopeID:
                             effectiveRange *= 1.1;
                             break;
-                        case 1004:
-                        case 1030:
-                        case 1181:
-                        case 1182:
+                        case Attachments.acogComboID:
+                        case Attachments.acogID:
+                        case Attachments.no32ScopeID:
+                        case Attachments.pemScopeID:
                             effectiveRange *= 1.2;
                             break;
-                        case 999:
+                        case Attachments.pso1ID:
                             effectiveRange *= 1.4;
                             break;
-                        case 1007:
+                        case Attachments.battleScopeID:
                             effectiveRange *= 1.5;
                             break;
-                        case 1000:
+                        case Attachments.pso3ID:
                             effectiveRange *= 1.7;
                             break;
-                        case 208:
+                        case Attachments.sniperScopeID:
                             effectiveRange *= 1.9;
                             break;
                     }
@@ -473,24 +473,24 @@ namespace org.daldevel.games.JAguns.calc
                 case Light.Night:
                     switch (attack.AttachmentConfig.ScopeID)
                     {
-                        case 1029:
+                        case Attachments.smallScopeID:
                             effectiveRange *= 1.05;
                             break;
-                        case 1004:
-                        case 1030:
+                        case Attachments.acogComboID:
+                        case Attachments.acogID:
                             effectiveRange *= 1.1;
                             break;
-                        case 999:
-                        case 1180:
+                        case Attachments.pso1ID:
+                        case Attachments.zf42ScopeID:
                             effectiveRange *= 1.2;
                             break;
-                        case 1007:
+                        case Attachments.battleScopeID:
                             effectiveRange *= 1.25;
                             break;
-                        case 1000:
+                        case Attachments.pso3ID:
                             effectiveRange *= 1.35;
                             break;
-                        case 208:
+                        case Attachments.sniperScopeID:
                             effectiveRange *= 1.45;
                             break;
                     }
@@ -502,34 +502,35 @@ namespace org.daldevel.games.JAguns.calc
                         double addBase = 1.0;
                         switch (attack.AttachmentConfig.LaserID)
                         {
-                            case 241:
+                            case Attachments.laserID:
                                 addRange = 100;
                                 break;
-                            case 1005:
+                            case Attachments.lam200ID:
                                 addBase *= 1.1;
                                 addRange = 130;
                                 break;
-                            case 946:
+                            case Attachments.ismVirID:
                                 addBase *= 1.2;
                                 addRange = 140;
                                 break;
-                            case 949:
+                            case Attachments.rifleLamID:
                                 addRange = mediumRange;
                                 break;
-                            case 950:
+                            case Attachments.rifleLamFlashComboID:
                                 addBase *= 1.2;
                                 addRange = mediumRange;
                                 break;
-                            case 948:
+                            case Attachments.oldAimPointID:
                                 addBase *= 1.2;
                                 addRange = 400;
                                 break;
-                            case 947:
+                            case Attachments.grippodID:
                                 break;
                         }
 
                         // A laser helps only weapons whose effective range is still below its
-                        // reach; 947 and unlisted lasers leave addRange at 0 and never apply.
+                        // reach; the grippod and unlisted lasers leave addRange at 0 and never
+                        // apply.
                         if (effectiveRange < addRange)
                         {
                             effectiveRange *= addBase;
@@ -560,22 +561,22 @@ namespace org.daldevel.games.JAguns.calc
             int ignoredRange = 0;
             switch (attack.AttachmentConfig.ScopeID)
             {
-                case 208:
+                case Attachments.sniperScopeID:
                     ignoredRange = 700;
                     roundsPerClick = 20;
                     break;
-                case 1000:
+                case Attachments.pso3ID:
                     ignoredRange = 700;
                     roundsPerClick = 17;
                     break;
-                case 1007:
+                case Attachments.battleScopeID:
                     ignoredRange = longRange;
                     roundsPerClick = 15;
                     break;
             }
 
-            // Long scopes lose accuracy past their ignored range. Example: scope 1007 at range 450
-            // is not past 450, so it takes no penalty.
+            // Long scopes lose accuracy past their ignored range. Example: the battle scope at range
+            // 450 is not past 450, so it takes no penalty.
             if (ignoredRange > 0 && attack.FireRound.Range > ignoredRange)
             {
                 double rangePenalty = Math.Min(roundsPerClick * (attack.FireRound.Range - ignoredRange) / 1000, 20);
@@ -593,11 +594,11 @@ namespace org.daldevel.games.JAguns.calc
                         double burstToHitBonus = attack.Weapon.BurstToHitBonus ?? 0.0;
                         switch (attack.AttachmentConfig.SupportID)
                         {
-                            case 947:
+                            case Attachments.grippodID:
                                 burstToHitBonus += 4.0;
                                 break;
-                            case 1010:
-                            case 1011:
+                            case Attachments.foreGripID1:
+                            case Attachments.foreGripID2:
                                 burstToHitBonus += 5.0;
                                 break;
                         }
@@ -617,11 +618,11 @@ namespace org.daldevel.games.JAguns.calc
                         double autoToHitBonus = attack.Weapon.AutoToHitBonus ?? 0.0;
                         switch (attack.AttachmentConfig.SupportID)
                         {
-                            case 947:
+                            case Attachments.grippodID:
                                 autoToHitBonus += 4.0;
                                 break;
-                            case 1010:
-                            case 1011:
+                            case Attachments.foreGripID1:
+                            case Attachments.foreGripID2:
                                 autoToHitBonus += 5.0;
                                 break;
                         }
@@ -645,7 +646,7 @@ namespace org.daldevel.games.JAguns.calc
                 accuracy += Math.Floor(bonus + 0.5);
             }
 
-            if (attack.AttachmentConfig.MuzzleID == 1331)
+            if (attack.AttachmentConfig.MuzzleID == Attachments.rifledChokeID)
             {
                 accuracy *= 1.2;
             }
@@ -653,14 +654,14 @@ namespace org.daldevel.games.JAguns.calc
             double laserPenalty = 0;
             switch (attack.AttachmentConfig.LaserID)
             {
-                case 241:
-                case 946:
-                case 949:
-                case 950:
-                case 1005:
+                case Attachments.laserID:
+                case Attachments.ismVirID:
+                case Attachments.rifleLamID:
+                case Attachments.rifleLamFlashComboID:
+                case Attachments.lam200ID:
                     laserPenalty += 20;
                     break;
-                case 948:
+                case Attachments.oldAimPointID:
                     laserPenalty += 25;
                     break;
             }
@@ -727,16 +728,16 @@ namespace org.daldevel.games.JAguns.calc
 
             switch (attack.AttachmentConfig.ScopeID)
             {
-                case 1000:
-                case 1007:
+                case Attachments.pso3ID:
+                case Attachments.battleScopeID:
                     damage += 1;
                     break;
-                case 208:
+                case Attachments.sniperScopeID:
                     damage += 2;
                     break;
             }
 
-            if (attack.AttachmentConfig.MuzzleID == 1012)
+            if (attack.AttachmentConfig.MuzzleID == Attachments.arSuppressorID)
             {
                 damage -= 1;
             }
