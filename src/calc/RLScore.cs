@@ -21,8 +21,7 @@ namespace org.daldevel.games.JAguns.calc
         /// </summary>
         private const int aimingBurstPenalty = 2;
         /// <summary>
-        /// Accuracy baseline, separate from the weapon's own range; CalcEffectiveRange uses a local
-        /// of the same name that hides this field.
+        /// Baseline for the close range bonus, separate from the weapon's own range.
         /// </summary>
         private const int normalRange = 90;
         private const int marksmanship = 90;
@@ -161,15 +160,15 @@ namespace org.daldevel.games.JAguns.calc
 
         private static double CalcStealthScore(WeaponEntity weapon, AttachmentConfig attachmentConfig)
         {
-            // Louder weapons lose more score; bonus is the noise that remains after any reduction.
-            double bonus = weapon.Loudness ?? 0.0;
+            // Louder weapons lose more score, by the noise that remains after any reduction.
+            double loudness = weapon.Loudness ?? 0.0;
             int noiseReduction = weapon.NoiseReduction ?? 0;
             bool hasSuppression = false;
             // Built-in noise reduction replaces every muzzle suppressor, so both never stack.
             // Example: loudness 40, reduction 25 gives 40*75/100 = 30.
             if (noiseReduction > 0)
             {
-                bonus *= (apPerRound - noiseReduction) / apPerRound;
+                loudness *= (apPerRound - noiseReduction) / apPerRound;
             }
             else if (attachmentConfig.MuzzleID == Attachments.flashSuppressorID || attachmentConfig.MuzzleID == Attachments.pistolSuppressorID || attachmentConfig.MuzzleID == Attachments.arSuppressorID || attachmentConfig.MuzzleID == Attachments.sniperSuppressorID)
             {
@@ -182,24 +181,24 @@ namespace org.daldevel.games.JAguns.calc
                 if (attachmentConfig.MuzzleID == Attachments.pistolSuppressorID)
                 {
                     hasSuppression = true;
-                    bonus *= 0.25;
+                    loudness *= 0.25;
                 }
 
                 if (attachmentConfig.MuzzleID == Attachments.arSuppressorID)
                 {
                     hasSuppression = true;
-                    bonus *= 0.45;
+                    loudness *= 0.45;
                 }
 
                 if (attachmentConfig.MuzzleID == Attachments.sniperSuppressorID)
                 {
                     hasSuppression = true;
-                    bonus *= 0.43;
+                    loudness *= 0.43;
                 }
             }
 
             // Remaining noise is turned into a small negative score: 30 noise costs 1.5 points.
-            double score = -bonus * 0.05;
+            double score = -loudness * 0.05;
 
             // A flat 5 points is given once, even if the weapon hides its flash and is also
             // suppressed.
@@ -412,35 +411,34 @@ namespace org.daldevel.games.JAguns.calc
 
         private static double CalcEffectiveRange(Attack attack)
         {
-            // This local hides the class field of the same name; everything here starts from the
-            // weapon's own range.
-            double normalRange = attack.Weapon.Range ?? 0;
+            // Everything here starts from the weapon's own range.
+            double weaponRange = attack.Weapon.Range ?? 0;
 
             switch (attack.AttachmentConfig.MuzzleID)
             {
                 case Attachments.gunBarrelExtenderID:
-                    normalRange += 100.0;
+                    weaponRange += 100.0;
                     break;
                 case Attachments.duckbillID:
-                    normalRange += 200.0;
+                    weaponRange += 200.0;
                     break;
                 case Attachments.improvedModifiedChokeID:
-                    normalRange += 300.0;
+                    weaponRange += 300.0;
                     break;
                 case Attachments.fullChokeID:
-                    normalRange += 400.0;
+                    weaponRange += 400.0;
                     break;
                 case Attachments.rifledChokeID:
-                    normalRange += 600.0;
+                    weaponRange += 600.0;
                     break;
             }
 
             if (attack.AttachmentConfig.ScopeID == Attachments.matchSightsID)
             {
-                normalRange += 200;
+                weaponRange += 200;
             }
 
-            double effectiveRange = normalRange;
+            double effectiveRange = weaponRange;
             switch (attack.FireRound.Light)
             {
                 case Light.Day:
@@ -545,15 +543,14 @@ namespace org.daldevel.games.JAguns.calc
 
         private static double CalcAccuracy(Attack attack, double effectiveRange)
         {
-            double accuracy = normalRange;
+            double accuracy = marksmanship;
             accuracy += attack.Weapon.Accuracy ?? 0.0;
             if (attack.Weapon.Hands == 1 && attack.Weapon.WeaponType == WeaponType.Handgun)
             {
                 accuracy += 5.0;
             }
 
-            // Integer division: range 300 adds 30/10... range 300 gives 30, capped at 10; range 90
-            // gives 9.
+            // Integer division, capped at 10: range 300 gives 10 and range 90 gives 9.
             double rangeFactor = Math.Min(attack.FireRound.Range / 10, 10);
             accuracy += rangeFactor;
 
@@ -634,15 +631,14 @@ namespace org.daldevel.games.JAguns.calc
                     }
             }
 
-            int armorOfGodSum = 52;
-            double armorOfGodFactor = armorOfGodSum + ((attack.Weapon.Accuracy ?? 0.0) * 2);
+            double aimBonusPool = 52 + ((attack.Weapon.Accuracy ?? 0.0) * 2);
 
             // Each click takes a share of a shrinking pool, but never less than 10. Example:
             // accuracy 0 gives pool 52, and the first click adds max(52*0.5, 10) = 26.
             for (int aim = 0; aim < attack.FireRound.Aim; aim++)
             {
-                double bonus = Math.Max(armorOfGodFactor * aimProgressions[aim] / 1000.0, 10.0);
-                armorOfGodFactor -= bonus;
+                double bonus = Math.Max(aimBonusPool * aimProgressions[aim] / 1000.0, 10.0);
+                aimBonusPool -= bonus;
                 accuracy += Math.Floor(bonus + 0.5);
             }
 
@@ -651,7 +647,7 @@ namespace org.daldevel.games.JAguns.calc
                 accuracy *= 1.2;
             }
 
-            double laserPenalty = 0;
+            double laserBonus = 0;
             switch (attack.AttachmentConfig.LaserID)
             {
                 case Attachments.laserID:
@@ -659,32 +655,30 @@ namespace org.daldevel.games.JAguns.calc
                 case Attachments.rifleLamID:
                 case Attachments.rifleLamFlashComboID:
                 case Attachments.lam200ID:
-                    laserPenalty += 20;
+                    laserBonus += 20;
                     break;
                 case Attachments.oldAimPointID:
-                    laserPenalty += 25;
+                    laserBonus += 25;
                     break;
             }
 
-            if (laserPenalty > 0)
+            if (laserBonus > 0)
             {
-                double range = effectiveRange;
                 double? weaponLaserRange = attack.Weapon.BestLaserRange;
                 // A null laser range makes this comparison false, so the reduced branch runs with
                 // 0 as its reach.
-                if (range <= weaponLaserRange)
+                if (effectiveRange <= weaponLaserRange)
                 {
-                    accuracy += laserPenalty;
+                    accuracy += laserBonus;
                 }
                 else
                 {
-                    // Darkness stretches the laser's reach: darkness 0 gives 21/18 of the laser
-                    // range.
+                    // Darkness stretches the laser's reach. Integer division: in bright or day
+                    // light the reach stays the laser range, at night or in a cave it doubles.
                     double maxRange = (weaponLaserRange ?? 0) * ((2 * attack.FireRound.Darkness + 21) / 18);
-                    double partialPenalty = laserPenalty * (maxRange - effectiveRange);
-                    double partialRange = maxRange;
-                    laserPenalty = Math.Max(partialPenalty / (partialRange - (weaponLaserRange ?? 0)), 0);
-                    accuracy += laserPenalty;
+                    double partialBonus = laserBonus * (maxRange - effectiveRange);
+                    laserBonus = Math.Max(partialBonus / (maxRange - (weaponLaserRange ?? 0)), 0);
+                    accuracy += laserBonus;
                 }
             }
 
