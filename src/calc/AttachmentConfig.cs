@@ -45,7 +45,7 @@ public class AttachmentConfig
 
     public override string ToString()
     {
-        var sb = new System.Text.StringBuilder();
+        var sb = new StringBuilder();
         AddAttachmentSegment(LaserID, "laser", sb);
         AddAttachmentSegment(ReflexSightID, "reflex", sb);
         AddAttachmentSegment(ScopeID, "scope", sb);

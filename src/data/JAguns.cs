@@ -1,5 +1,3 @@
-using org.daldevel.games.JAguns.data;
-
 namespace org.daldevel.games.JAguns.data
 {
     public enum FireMode { Single, Burst, Auto };

@@ -62,7 +62,7 @@ namespace org.daldevel.games.JAguns.data
 		/// Defaults: one hand, no ammo type, empty name and no attachments, so a partly filled
 		/// record is still usable.
 		/// </summary>
-		public WeaponEntity(): base()
+		public WeaponEntity()
         {
 			Name = string.Empty;
 			AmmoType = AmmoType.None;
